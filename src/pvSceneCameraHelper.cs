@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+[ExecuteInEditMode]
+public class pvSceneCameraHelper : MonoBehaviour
+{
+	public pvSceneCameraHelper() {}
+	public virtual void OnPreCull()
+	{
+		// Runs before culling for each camera, so shaders always get the matrices of the camera
+		// about to render and not of whichever camera rendered last.
+		Shader.SetGlobalMatrix("_Camera2World", ((Component) this).camera.cameraToWorldMatrix);
+		Shader.SetGlobalMatrix("_World2Camera", ((Component) this).camera.worldToCameraMatrix);
+	}
+	public virtual void Main() {}
+}
