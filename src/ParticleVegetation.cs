@@ -15,6 +15,7 @@ public class ParticleVegetation : MonoBehaviour
 	{
 		ParticleEmitter emitter = ((object) GetComponent("MeshParticleEmitter")) as ParticleEmitter;
 		ParticleRenderer renderer = (ParticleRenderer) GetComponent(typeof(ParticleRenderer));
+		UpdateMesh();
 		RandomizeUV();
 	}
 

@@ -139,3 +139,21 @@ public class PlatformDependentBehaviour : MonoBehaviour
 	}
 	public virtual void Main() {}
 }
+
+public enum PlatformDependentBehaviourEffect
+{
+	enable,
+	disable,
+	destroy
+}
+
+// all filters nothing: IsQualityMatch counts it as a match at every level.
+public enum PlatformDependentBehaviourQuality
+{
+	all,
+	low,
+	medium,
+	high,
+	mediumAndLow,
+	mediumAndHigh
+}
