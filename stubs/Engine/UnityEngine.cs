@@ -246,7 +246,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Matrix4x4> globalMatrices = new Dictionary<string, Matrix4x4>();
 
 		public static void SetGlobalMatrix(string name, Matrix4x4 value) { globalMatrices[name] = value; }
-		public static Matrix4x4 GetGlobalMatrix(string name) { return globalMatrices[name]; }
+		public static Matrix4x4 GetGlobalMatrix(string name) { Matrix4x4 value; globalMatrices.TryGetValue(name, out value); return value; }
 	}
 
 	public class Animation : Behaviour
