@@ -75,7 +75,7 @@ public static class Program
 			["quality level"] = QualitySettings.GetQualityLevel().ToString(),
 			["model position"] = Show(s.model.transform.localPosition),
 			["shaders' world to camera translation"] = Show(Shader.GetGlobalMatrix("_World2Camera").column3),
-			["objects left"] = string.Join(" ", UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Where(t => !((Transform) t).parent).Select(t => t.name))
+			["active root objects"] = string.Join(" ", UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Where(t => !((Transform) t).parent).Select(t => t.name))
 		};
 		foreach (KeyValuePair<string, string> entry in state)
 		{
