@@ -27,7 +27,7 @@ public class StartupHelpTests : SceneTest
 	[Fact]
 	public void Shows_the_hints_after_the_loader_transition_and_hides_the_texts_once_the_externals_are_set()
 	{
-		k.cameraManager.StartTransition(s.mainCamera, s.loaderCamera, 0.1f);
+		k.cameraManager.StartTransition(s.mainCamera, s.loaderCamera, 0.3f);
 		ExampleScene.Frame(0.2f);
 		ExampleScene.Frame(0.2f);
 		k.cameraManager.StartTransition(s.loaderCamera, s.mainCamera, 0.25f);
