@@ -19,6 +19,7 @@ public static class Program
 		ExampleScene.Send("OnEnable");
 		k.performance.SetLevel(PerformanceLevel.Medium);
 		k.cameraManager.StartTransition(s.loaderCamera, s.mainCamera, 1f);
+		Emit(s);
 		ExampleScene.Send("Start");
 		Report(s, "started");
 		for (int frame = 0; frame < 50 && s.help; frame++)
@@ -28,6 +29,9 @@ public static class Program
 			{
 				s.aniMat.AniMatCurve00 = new Vector4(0, 0.5f, 1, 1);
 				s.probe.transform.localPosition = new Vector3(5, 0, 0);
+				Emit(s);
+				s.particleVegetation.refresh = true;
+				Report(s, "before frame 20: particles emitted, vegetation refresh set");
 			}
 			if (s.help.GetComponent<Animation>().isPlaying) s.startupHelp.destroy = true;
 			ExampleScene.Frame(0.1f);
@@ -62,6 +66,7 @@ public static class Program
 			["model texture scale, offset, gloss"] = Show(s.model.GetComponent<Renderer>().materials[1].GetTextureScale("_MainTex")) + " " + Show(s.model.GetComponent<Renderer>().materials[1].GetTextureOffset("_MainTex")) + " " + s.model.GetComponent<Renderer>().materials[1].GetFloat("_Glossiness"),
 			["probe colour by distance"] = Show(s.probe.GetComponent<Renderer>().materials[0].GetColor("_Color")),
 			["vegetation mesh is the ground's"] = (s.vegetation.GetComponent<MeshFilter>().sharedMesh == s.ground.GetComponent<MeshFilter>().sharedMesh).ToString(),
+			["vegetation particles, refresh"] = s.vegetation.particleEmitter.particles.Length + ", " + s.particleVegetation.refresh,
 			["high detail active"] = s.highDetail.activeSelf.ToString(),
 			["startup help layer"] = s.help.layer + ", hints' " + string.Join(" ", hints.Select(h => h.layer)),
 			["startup help hints shown"] = string.Join(" ", hints.Where(h => h.guiTexture.enabled).Select(h => h.name + Show(h.guiTexture.pixelInset))),
@@ -88,6 +93,12 @@ public static class Program
 			}
 			shown[entry.Key] = entry.Value;
 		}
+	}
+
+	// As the engine's emitter would: particles emitted together, with the same energy.
+	private static void Emit(ExampleScene s)
+	{
+		s.vegetation.particleEmitter.particles = Enumerable.Repeat(new Particle { energy = 2, startEnergy = 2 }, 10).ToArray();
 	}
 
 	private static string Show(object value)
