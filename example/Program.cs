@@ -58,12 +58,13 @@ public static class Program
 	// Prints one line for each state that changed since the last report.
 	private static void Report(ExampleScene s, string step)
 	{
+		Material[] model = s.model.GetComponent<Renderer>().materials;
 		GameObject[] hints = { s.startupHelp.centerHelp, s.startupHelp.centerHelpVertical, s.startupHelp.changeView, s.startupHelp.quickMenu, s.startupHelp.quit };
 		Dictionary<string, string> state = new Dictionary<string, string> {
 			["related scenes"] = string.Join(", ", s.relatedGetter.relateds.Select(r => r.category + "/" + r.sceneId)),
 			["related files"] = string.Join(", ", Directory.Exists("Assets/Resources/RelatedPictures") ? Directory.GetFiles("Assets/Resources/RelatedPictures").Select(Path.GetFileName).OrderBy(f => f) : new string[0]),
-			["model colour"] = Show(s.model.GetComponent<Renderer>().materials[0].GetColor("_Color")),
-			["model texture scale, offset, gloss"] = Show(s.model.GetComponent<Renderer>().materials[1].GetTextureScale("_MainTex")) + " " + Show(s.model.GetComponent<Renderer>().materials[1].GetTextureOffset("_MainTex")) + " " + s.model.GetComponent<Renderer>().materials[1].GetFloat("_Glossiness"),
+			["model colour"] = Show(model[0].GetColor("_Color")),
+			["model texture scale, offset, gloss"] = Show(model[1].GetTextureScale("_MainTex")) + " " + Show(model[1].GetTextureOffset("_MainTex")) + " " + model[1].GetFloat("_Glossiness"),
 			["probe colour by distance"] = Show(s.probe.GetComponent<Renderer>().materials[0].GetColor("_Color")),
 			["vegetation mesh is the ground's"] = (s.vegetation.GetComponent<MeshFilter>().sharedMesh == s.ground.GetComponent<MeshFilter>().sharedMesh).ToString(),
 			["vegetation particles, refresh"] = s.vegetation.particleEmitter.particles.Length + ", " + s.particleVegetation.refresh,

@@ -24,6 +24,7 @@ namespace UnityEngine
 			Screen.width = 1280;
 			Screen.height = 720;
 			Screen.orientation = ScreenOrientation.LandscapeLeft;
+			Screen.autorotateToPortrait = Screen.autorotateToPortraitUpsideDown = Screen.autorotateToLandscapeLeft = Screen.autorotateToLandscapeRight = true;
 			Input.touchCount = 0;
 			Input.buttonsHeld.Clear();
 			Time.deltaTime = 0;
