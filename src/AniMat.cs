@@ -97,8 +97,13 @@ public class AniMat : MonoBehaviour
 	public virtual void UpdatePropertyValues()
 	{
 		UnityEngine.Material[] materials = null;
+		if (Application.isPlaying)
 		{
 			materials = gameObject.GetComponent<Renderer>().materials;
+		}
+		else
+		{
+			materials = gameObject.GetComponent<Renderer>().sharedMaterials;
 		}
 		UnityEngine.Color32 color32 = default(UnityEngine.Color32);
 		for (int i = 0; i < AniMatCurveControlItems.Length; i++)

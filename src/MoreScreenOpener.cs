@@ -17,6 +17,10 @@ public class MoreScreenOpener : MonoBehaviour
 
 	private int originalScreenHeight;
 
+	private UnityEngine.GameObject hiddenGUI;
+
+	private float volumeBeforeOpen = 1f;
+
 	public virtual void Awake()
 	{
 		if (UnityEngine.Screen.width > UnityEngine.Screen.height)
@@ -70,16 +74,33 @@ public class MoreScreenOpener : MonoBehaviour
 			kAudioListener kAudioListener = (kAudioListener)UnityEngine.Object.FindObjectOfType(typeof(kAudioListener));
 			if (kAudioListener)
 			{
+				volumeBeforeOpen = kAudioListener.volume;
 				kAudioListener.volume = UnityEngine.Mathf.Lerp(kAudioListener.volume, 0f, 1f);
 			}
 			if (gameObject)
 			{
+				hiddenGUI = gameObject;
 				gameObject.SetActive(false);
 			}
 			isOpen = true;
 		}
 		else
 		{
+			if (hiddenGUI)
+			{
+				gameObject = hiddenGUI;
+				gameObject.SetActive(true);
+			}
+			kAnimationPlayer kAnimationPlayer = (kAnimationPlayer)UnityEngine.Object.FindObjectOfType(typeof(kAnimationPlayer));
+			if (kAnimationPlayer)
+			{
+				kAnimationPlayer.enabled = true;
+			}
+			kAudioListener kAudioListener = (kAudioListener)UnityEngine.Object.FindObjectOfType(typeof(kAudioListener));
+			if (kAudioListener)
+			{
+				kAudioListener.volume = volumeBeforeOpen;
+			}
 			StartCoroutine(((kControlBar)gameObject.GetComponent(typeof(kControlBar))).Show());
 			StartCoroutine(((kToolBar)gameObject.GetComponent(typeof(kToolBar))).Show());
 			((kMenuButtonBar)gameObject.GetComponent(typeof(kMenuButtonBar))).Show();

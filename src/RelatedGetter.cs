@@ -51,10 +51,10 @@ public class RelatedGetter : MonoBehaviour
 		if (wwwRelatedData == null)
 		{
 			bool parsed = false;
-			if (!System.IO.Directory.Exists("Assets/Resources/RelatedPictures"))
+			if (!System.IO.Directory.Exists(Application.dataPath + "/Resources/RelatedPictures"))
 			{
 				UnityEngine.Debug.Log("Nem létezik a RelatedPictures mappa. Létrehozom.");
-				System.IO.Directory.CreateDirectory("Assets/Resources/RelatedPictures");
+				System.IO.Directory.CreateDirectory(Application.dataPath + "/Resources/RelatedPictures");
 			}
 			string lang = null;
 			IEnumerator enumerator = languages.GetEnumerator();
@@ -131,9 +131,12 @@ public class RelatedGetter : MonoBehaviour
 			{
 				externalImage = k.downloadManager.CreateDownload(imageUrl);
 				yield return StartCoroutine(externalImage.WaitForDownload());
-				Texture2D newTexture = externalImage.GetTexture();
-				byte[] bytes = newTexture.EncodeToJPG(85);
-				System.IO.File.WriteAllBytes(imagePath, bytes);
+				if (string.IsNullOrEmpty(externalImage.error))
+				{
+					Texture2D newTexture = externalImage.GetTexture();
+					byte[] bytes = newTexture.EncodeToJPG(85);
+					System.IO.File.WriteAllBytes(imagePath, bytes);
+				}
 			}
 			go++;
 		}

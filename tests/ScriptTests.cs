@@ -82,10 +82,11 @@ public class ScriptTests : SceneTest
 	}
 
 	[Fact]
-	public void MoreScreenOpener_object_form_also_sets_high_quality_pauses_and_silences_and_deactivates_the_GUI()
+	public void MoreScreenOpener_object_form_also_sets_high_quality_pauses_and_silences_and_deactivates_the_GUI_until_it_closes()
 	{
 		Screen.SetResolution(720, 1280, true);
 		s.moreScreenOpener.Awake();
+		s.viewer.GetComponent<kAudioListener>().volume = 0.5f;
 		s.moreScreenOpener.OpenCloseMoreScreen(new object[] { true });
 		kAnimationPlayer player = s.viewer.GetComponent<kAnimationPlayer>();
 		Assert.Equal(5, QualitySettings.GetQualityLevel());
@@ -95,6 +96,10 @@ public class ScriptTests : SceneTest
 		Assert.True(s.moreScreen.activeSelf);
 		Assert.Equal((720, 1280), (Screen.width, Screen.height));
 		Assert.Equal((1280, 720), (s.moreScreen.GetComponent<FakeApp>().screenWidth, s.moreScreen.GetComponent<FakeApp>().screenHeight));
+		s.moreScreenOpener.OpenCloseMoreScreen(new object[] { false });
+		Assert.True(s.gui.activeSelf && player.enabled && s.gui.GetComponent<kToolBar>().enabled);
+		Assert.Equal(0.5f, s.viewer.GetComponent<kAudioListener>().volume);
+		Assert.False(s.moreScreen.activeSelf);
 	}
 
 	[Theory]
@@ -243,6 +248,21 @@ public class ScriptTests : SceneTest
 		s.relatedGetter.Start();
 		Assert.Empty(s.relatedGetter.relateds);
 		Assert.Empty(Directory.GetFiles(Application.dataPath + "/Resources/RelatedPictures"));
+	}
+
+	[Fact]
+	public void RelatedGetter_saves_no_picture_whose_download_fails()
+	{
+		if (Directory.Exists("Assets")) Directory.Delete("Assets", true);
+		HandInSettings();
+		kData.service["settings"]["relatedImgAddress"] = "/missing";
+		using (HttpListener portal = LexiconPortal.Start(18085, Path.Combine(AppContext.BaseDirectory, "portal")))
+		{
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:18085");
+			s.relatedGetter.Start();
+		}
+		Assert.Equal(2, s.relatedGetter.relateds.Length);
+		Assert.Empty(Directory.GetFiles(Application.dataPath + "/Resources/RelatedPictures", "*.jpg"));
 	}
 
 	[Fact]
