@@ -13,7 +13,7 @@ public class ParticleVegetation : MonoBehaviour
 
 	public virtual void Update()
 	{
-		ParticleEmitter emitter = ((object) GetComponent("MeshParticleEmitter")) as ParticleEmitter;
+		ParticleEmitter emitter = GetComponent("MeshParticleEmitter") as ParticleEmitter;
 		ParticleRenderer renderer = (ParticleRenderer) GetComponent(typeof(ParticleRenderer));
 		UpdateMesh();
 		RandomizeUV();
@@ -36,7 +36,7 @@ public class ParticleVegetation : MonoBehaviour
 		// were all emitted together with identical lifetimes. Randomizing then staggers them so
 		// they do not all expire in the same frame; after one pass the check normally fails and
 		// the loop is skipped.
-		if(((System.Array)particles).Length > 1 && particles[0].energy == particles[1].energy)
+		if(particles.Length > 1 && particles[0].energy == particles[1].energy)
 		{
 			int i = 0;
 			Particle[] particleArray = particles;
@@ -44,22 +44,22 @@ public class ParticleVegetation : MonoBehaviour
 			{
 				// The lower bound of 0.001 keeps every particle alive for at least a moment
 				// instead of dying at zero energy on the next update.
-				particleArray[i].energy = UnityEngine.Random.Range(0.001f, (particleArray[i]).startEnergy);
+				particleArray[i].energy = UnityEngine.Random.Range(0.001f, particleArray[i].startEnergy);
 			}
-			( gameObject.particleEmitter).particles = particles;
+			gameObject.particleEmitter.particles = particles;
 		}
 	}
 
 	public virtual void UpdateMesh()
 	{
-		Mesh mesh1 = ( ( ( ( gameObject.GetComponent(typeof(MeshFilter))) as MeshFilter).sharedMesh));
-		Mesh mesh2 = ( ( ( ( ( transform.parent).gameObject.GetComponent(typeof(MeshFilter))) as MeshFilter).sharedMesh));
+		Mesh mesh1 = (gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter).sharedMesh;
+		Mesh mesh2 = (transform.parent.gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter).sharedMesh;
 		// The parent's mesh is mirrored onto this object; setting refresh forces a resync even
 		// when both meshes are already the same.
 		if(mesh1 != mesh2 || refresh)
 		{
 			refresh = false;
-			( ( gameObject.GetComponent(typeof(MeshFilter))) as MeshFilter).sharedMesh = mesh2;
+			(gameObject.GetComponent(typeof(MeshFilter)) as MeshFilter).sharedMesh = mesh2;
 			((ParticleEmitter) gameObject.GetComponent(typeof(ParticleEmitter))).ClearParticles();
 		}
 	}

@@ -38,7 +38,7 @@ public class PlatformDependentBehaviour : MonoBehaviour
 	public virtual void DoBehaving()
 	{
 		int i;
-		for(i = 0; i < ((System.Array)platforms).Length; i ++)
+		for(i = 0; i < platforms.Length; i ++)
 		{
 			if(Application.platform == platforms[i])
 			{
@@ -46,7 +46,7 @@ public class PlatformDependentBehaviour : MonoBehaviour
 				int behaviourIndex = 0;
 				Behaviour[] vs = affectedBehaviours;
 				int behavioursLength;
-				for(behavioursLength = ((System.Array)vs).Length; behaviourIndex < behavioursLength; behaviourIndex ++)
+				for(behavioursLength = vs.Length; behaviourIndex < behavioursLength; behaviourIndex ++)
 				{
 					if(vs[behaviourIndex])
 					{
@@ -77,12 +77,12 @@ public class PlatformDependentBehaviour : MonoBehaviour
 				{
 					// Appends this object to a copy of the list, so the serialized
 					// affectedGameObjects array never grows from frame to frame.
-					gameObjects = (GameObject[]) RuntimeServices.AddArrays(typeof(GameObject), ((Array)gameObjects), ((Array)(new GameObject[]{gameObject})));
+					gameObjects = (GameObject[]) RuntimeServices.AddArrays(typeof(GameObject), gameObjects, new GameObject[]{gameObject});
 				}
 				int gameObjectIndex = 0;
 				GameObject[] go = gameObjects;
 				int gameObjectLength;
-				for(gameObjectLength = ((System.Array)go).Length; gameObjectIndex < gameObjectLength; gameObjectIndex ++)
+				for(gameObjectLength = go.Length; gameObjectIndex < gameObjectLength; gameObjectIndex ++)
 				{
 					if(go[gameObjectIndex])
 					{
@@ -125,15 +125,15 @@ public class PlatformDependentBehaviour : MonoBehaviour
 		}
 		else if(switchcase1 == PlatformDependentBehaviourQuality.medium)
 		{
-			isMatch = ((QualitySettings.GetQualityLevel() == 3));
+			isMatch = QualitySettings.GetQualityLevel() == 3;
 		}
 		else if(switchcase1 == PlatformDependentBehaviourQuality.high)
 		{
-			isMatch = ((QualitySettings.GetQualityLevel() == 5));
+			isMatch = QualitySettings.GetQualityLevel() == 5;
 		}
 		else if(switchcase1 == PlatformDependentBehaviourQuality.low)
 		{
-			isMatch = ((QualitySettings.GetQualityLevel() == 1));
+			isMatch = QualitySettings.GetQualityLevel() == 1;
 		}
 		return isMatch;
 	}

@@ -19,7 +19,7 @@ public class QuitScreenCleaner : MonoBehaviour
 	public string library;
 	public GameObject portraitQuit;
 	public GameObject landscapeQuit;
-	public QuitScreenCleaner() { timeout = 5; ANDROID_PREFIX = ("market://details?id=com.quanovex.".ToString()); IOS_PREFIX = ("https://itunes.apple.com/app/id".ToString()); IOS_POSTFIX = (string.Empty); bundleIdentifier = ("humanmale".ToString()); iosIdentifier = ("id1064850237?mt=8".ToString()); moreAppAndroid = ("elnono3dviewer".ToString()); moreAppIos = ("id1064850237?mt=8".ToString()); library = ("http://www.galvodex.com/lexikon.php?cmd=getlist&let=7&active_menu=3d".ToString()); }
+	public QuitScreenCleaner() { timeout = 5; ANDROID_PREFIX = "market://details?id=com.quanovex."; IOS_PREFIX = "https://itunes.apple.com/app/id"; IOS_POSTFIX = string.Empty; bundleIdentifier = "humanmale"; iosIdentifier = "id1064850237?mt=8"; moreAppAndroid = "elnono3dviewer"; moreAppIos = "id1064850237?mt=8"; library = "http://www.galvodex.com/lexikon.php?cmd=getlist&let=7&active_menu=3d"; }
 
 	public virtual void DoQuitScreen()
 	{
@@ -27,11 +27,11 @@ public class QuitScreenCleaner : MonoBehaviour
 		{
 			// Keeps only the quit layout that matches the current orientation, then locks
 			// autorotation so the kept layout stays valid.
-			Destroy(portraitQuit, (float) 0);
+			Destroy(portraitQuit, 0f);
 		}
 		else
 		{
-			Destroy(landscapeQuit, (float) 0);
+			Destroy(landscapeQuit, 0f);
 		}
 		Screen.autorotateToPortrait = false;
 		Screen.autorotateToPortraitUpsideDown = false;
@@ -43,37 +43,37 @@ public class QuitScreenCleaner : MonoBehaviour
 		Transform[] transformArray = roots;
 		for(int rootArrayLength = transformArray.Length; i < rootArrayLength; i++)
 		{
-			if(!(transformArray[i]).parent)
+			if(!transformArray[i].parent)
 			{
-				objectsToDestroy = (GameObject[]) RuntimeServices.AddArrays(typeof(GameObject), ((System.Array)objectsToDestroy), ((System.Array)(new GameObject[]{(transformArray[i]).gameObject})));
+				objectsToDestroy = (GameObject[]) RuntimeServices.AddArrays(typeof(GameObject), objectsToDestroy, new GameObject[]{transformArray[i].gameObject});
 				// Every root object except EventSystem is hidden, so UI input keeps working. This
 				// object is reactivated right after, even if it is itself a root.
-				if(((transformArray[i]).gameObject).name != "EventSystem" )
-					(transformArray[i]).gameObject.SetActive(false);
+				if(transformArray[i].gameObject.name != "EventSystem")
+					transformArray[i].gameObject.SetActive(false);
 			}
 		}
-		( gameObject).SetActive(true);
-		((Behaviour) ((Component) this).camera).enabled = true;
-		IEnumerator enumerator1 = UnityRuntimeServices.GetEnumerator(((object) ((Component) this).transform));
+		gameObject.SetActive(true);
+		camera.enabled = true;
+		IEnumerator enumerator1 = UnityRuntimeServices.GetEnumerator(transform);
 		Transform child;
 		while(enumerator1.MoveNext())
 		{
 			object current = enumerator1.Current;
 			if(!(current is Transform))
-				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
+				current = RuntimeServices.Coerce(current, typeof(Transform));
 			child = (Transform) current;
-			( child.gameObject).SetActive(true);
-			UnityRuntimeServices.Update(enumerator1, ((object) child));
+			child.gameObject.SetActive(true);
+			UnityRuntimeServices.Update(enumerator1, child);
 		}
 		int i2 = 0;
 		GameObject[] gameObjectArray = objectsToDestroy;
 		for(int objectArrayLength = gameObjectArray.Length; i2 < objectArrayLength; i2++)
 		{
-			if((  ( gameObjectArray[i2]).gameObject != (  ( gameObject))) && (((gameObjectArray[i2]).gameObject).name != "EventSystem"))
+			if(gameObjectArray[i2] != gameObject && gameObjectArray[i2].name != "EventSystem")
 			{
 				// Destruction is delayed by 0.1 s, after everything has already been deactivated.
 				// The EventSystem and this object are spared.
-				Destroy((gameObjectArray[i2]), 0.1f);	
+				Destroy(gameObjectArray[i2], 0.1f);
 			}
 		}
 		countdown = true;

@@ -71,7 +71,7 @@ public class RelatedGetter : MonoBehaviour
 				yield return StartCoroutine(wwwRelatedData.WaitForDownload());
 				if (string.IsNullOrEmpty(wwwRelatedData.error) && !kUtils.StringEmpty(wwwRelatedData.text))
 				{
-					string jsonPath = ((Application.dataPath + "/Resources/RelatedPictures/" + "relatedJson_") + lang) + ".txt";
+					string jsonPath = Application.dataPath + "/Resources/RelatedPictures/relatedJson_" + lang + ".txt";
 					if (!System.IO.File.Exists(jsonPath))
 					{
 						byte[] _bytes = new byte[0];
@@ -122,11 +122,11 @@ public class RelatedGetter : MonoBehaviour
 			DownloadStruct externalImage = null;
 			string category = relateds[go].category;
 			string id = relateds[go].sceneId;
-			string imageUrl = ((category + "/") + id) + _image;
+			string imageUrl = category + "/" + id + _image;
 			UnityEngine.Debug.Log(imageUrl);
-			imageUrl = ((kJson.JsonToString(kData.service["settings"]["relatedImgAddress"]) + "/") + imageUrl);
-			imageUrl = (baseUrl + imageUrl);
-			string imagePath = ((Application.dataPath + "/Resources/RelatedPictures/") + id) + ".jpg";
+			imageUrl = kJson.JsonToString(kData.service["settings"]["relatedImgAddress"]) + "/" + imageUrl;
+			imageUrl = baseUrl + imageUrl;
+			string imagePath = Application.dataPath + "/Resources/RelatedPictures/" + id + ".jpg";
 			if (!System.IO.File.Exists(imagePath))
 			{
 				externalImage = k.downloadManager.CreateDownload(imageUrl);

@@ -40,16 +40,16 @@ public class StartupHelp : MonoBehaviour
 			kCameraControl l = k.service.GetOriginalCamera();
 			if(l)
 			{
-				int x = ((Component) l).camera.cullingMask;
+				int x = l.camera.cullingMask;
 				int i;
 				for(i = 0; i <= 31; i ++)
 				{
 					// Finds the lowest bit set in the original camera's culling mask and moves
 					// this object onto that layer, so that camera renders it. For example, a mask
 					// of 0b1000 gives layer 3.
-					if((((x >> (i & 31)) % 2) != 0))
+					if(((x >> i) % 2) != 0)
 					{
-						( gameObject).layer = i;
+						gameObject.layer = i;
 						break;
 					}
 				}
@@ -57,9 +57,9 @@ public class StartupHelp : MonoBehaviour
 				int transformIndex;
 				// Starts at 1 because index 0 is this object's own transform, which already has
 				// the layer.
-				for(transformIndex = 1; transformIndex < ((System.Array)transforms).Length; transformIndex ++)
+				for(transformIndex = 1; transformIndex < transforms.Length; transformIndex ++)
 				{
-					transforms[transformIndex].gameObject.layer = (gameObject).layer;
+					transforms[transformIndex].gameObject.layer = gameObject.layer;
 				}
 			}
 			if(Application.isPlaying && k.events) k.events.AddToReceivers(gameObject, MessageSendingMethod.Broadcast, false);
@@ -80,7 +80,7 @@ public class StartupHelp : MonoBehaviour
 		if(fadeOut)
 		{
 			fadeOut = false;
-			if(((Component) this).animation) ((Component) this).animation.Play();
+			if(animation) animation.Play();
 		}
 		if(!toolBarShown)
 		{

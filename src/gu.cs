@@ -15,7 +15,7 @@ public class gu : MonoBehaviour
 	public string libraryURL;
 	public string moreAppAndroid;
 	public string moreAppIos;
-	public gu() { ANDROID_PREFIX = ("market://details?id=com.quanovex.".ToString()); IOS_PREFIX = ("https://itunes.apple.com/app/id".ToString()); IOS_POSTFIX = (string.Empty); ELNONO3DANDROID = ("elnono3dviewer".ToString()); ELNONO3DIOS = ("1064850237".ToString()); bundleIdentifier = (string.Empty); iosIdentifier = (string.Empty); libraryURL = (string.Empty); moreAppAndroid = (string.Empty); moreAppIos = (string.Empty); }
+	public gu() { ANDROID_PREFIX = "market://details?id=com.quanovex."; IOS_PREFIX = "https://itunes.apple.com/app/id"; IOS_POSTFIX = string.Empty; ELNONO3DANDROID = "elnono3dviewer"; ELNONO3DIOS = "1064850237"; bundleIdentifier = string.Empty; iosIdentifier = string.Empty; libraryURL = string.Empty; moreAppAndroid = string.Empty; moreAppIos = string.Empty; }
 
 	public virtual void Start()
 	{

@@ -11,8 +11,8 @@ public class pvSceneCameraHelper : MonoBehaviour
 	{
 		// Runs before culling for each camera, so shaders always get the matrices of the camera
 		// about to render and not of whichever camera rendered last.
-		Shader.SetGlobalMatrix("_Camera2World", ((Component) this).camera.cameraToWorldMatrix);
-		Shader.SetGlobalMatrix("_World2Camera", ((Component) this).camera.worldToCameraMatrix);
+		Shader.SetGlobalMatrix("_Camera2World", camera.cameraToWorldMatrix);
+		Shader.SetGlobalMatrix("_World2Camera", camera.worldToCameraMatrix);
 	}
 	public virtual void Main() {}
 }
