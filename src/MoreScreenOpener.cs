@@ -113,13 +113,12 @@ public class MoreScreenOpener : MonoBehaviour
 
 	public virtual void OpenCloseMoreScreen(bool b)
 	{
-		bool c = true;
 		if (UnityEngine.Screen.width > UnityEngine.Screen.height)
 			UnityEngine.Screen.SetResolution(originalScreenWidth, originalScreenHeight, true);
 		else
 			UnityEngine.Screen.SetResolution(originalScreenHeight, originalScreenWidth, true);
 		UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find("GUI");
-		if (b == c)
+		if (b)
 		{
 			((kControlBar)gameObject.GetComponent(typeof(kControlBar))).Hide();
 			((kToolBar)gameObject.GetComponent(typeof(kToolBar))).Hide();

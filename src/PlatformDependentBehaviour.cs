@@ -50,8 +50,6 @@ public class PlatformDependentBehaviour : MonoBehaviour
 				{
 					if(vs[behaviourIndex])
 					{
-						PlatformDependentBehaviourEffect effect;
-						effect = this.effect;
 						if(effect == PlatformDependentBehaviourEffect.enable)
 						{
 							// With the enable effect, targets are on only at the matching quality
@@ -86,8 +84,6 @@ public class PlatformDependentBehaviour : MonoBehaviour
 				{
 					if(go[gameObjectIndex])
 					{
-						PlatformDependentBehaviourEffect effect;
-						effect = this.effect;
 						if(effect == PlatformDependentBehaviourEffect.enable)
 						{
 							go[gameObjectIndex].SetActive(IsQualityMatch(qualityFilter[i]));
@@ -114,24 +110,23 @@ public class PlatformDependentBehaviour : MonoBehaviour
 	public virtual bool IsQualityMatch( PlatformDependentBehaviourQuality q)
 	{
 		bool isMatch = true;
-		PlatformDependentBehaviourQuality switchcase1 = q;
-		if(switchcase1 == PlatformDependentBehaviourQuality.mediumAndHigh)
+		if(q == PlatformDependentBehaviourQuality.mediumAndHigh)
 		{
 			isMatch = (QualitySettings.GetQualityLevel() == 5)? true : (QualitySettings.GetQualityLevel() == 3);
 		}
-		else if(switchcase1 == PlatformDependentBehaviourQuality.mediumAndLow)
+		else if(q == PlatformDependentBehaviourQuality.mediumAndLow)
 		{
 			isMatch = (QualitySettings.GetQualityLevel() == 1)? true : (QualitySettings.GetQualityLevel() == 3);
 		}
-		else if(switchcase1 == PlatformDependentBehaviourQuality.medium)
+		else if(q == PlatformDependentBehaviourQuality.medium)
 		{
 			isMatch = QualitySettings.GetQualityLevel() == 3;
 		}
-		else if(switchcase1 == PlatformDependentBehaviourQuality.high)
+		else if(q == PlatformDependentBehaviourQuality.high)
 		{
 			isMatch = QualitySettings.GetQualityLevel() == 5;
 		}
-		else if(switchcase1 == PlatformDependentBehaviourQuality.low)
+		else if(q == PlatformDependentBehaviourQuality.low)
 		{
 			isMatch = QualitySettings.GetQualityLevel() == 1;
 		}

@@ -96,20 +96,19 @@ public class QuitScreenCleaner : MonoBehaviour
 
 	public virtual void DoQuitScreenAction(string action)
 	{
-		string ___switch3 = action;
 		// Only the Android store URL is opened; the iOS URL is just logged. Every action, known or
 		// not, ends by quitting the app.
-		if(___switch3 == "rate_app")
+		if(action == "rate_app")
 		{
 			Application.OpenURL(ANDROID_PREFIX + bundleIdentifier);
 			Debug.Log((IOS_PREFIX + iosIdentifier) + IOS_POSTFIX);
 		}
-		else if(___switch3 == "see_more")
+		else if(action == "see_more")
 		{
 			Application.OpenURL(ANDROID_PREFIX + moreAppAndroid);
 			Debug.Log((IOS_PREFIX + moreAppIos) + IOS_POSTFIX);
 		}
-		else if(___switch3 == "visit_us")
+		else if(action == "visit_us")
 		{
 			Application.OpenURL(library);
 			Debug.Log("Opening " + library);

@@ -60,18 +60,17 @@ public class SelectionSnapshots : MonoBehaviour
 	public virtual void RestoreSnapshot(int i, string t)
 	{
 		SnapshotStruct s = snapshots[i];
-		string ___switch2 = t;
-		if(___switch2 == "transform")
+		if(t == "transform")
 		{
 			s.gameObject.transform.localPosition = s.position;
 			s.gameObject.transform.localRotation = s.rotation;
 			s.gameObject.transform.localScale = s.scale;
 		}
-		else if(___switch2 == "state")
+		else if(t == "state")
 		{
 			s.gameObject.SetActive(s.state);
 		}
-		else if(___switch2 == "materials")
+		else if(t == "materials")
 		{
 			if(s.gameObject.GetComponent<Renderer>())
 			{

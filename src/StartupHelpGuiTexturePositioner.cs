@@ -52,6 +52,7 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 		float targetWidth = default(float);
 		float targetHeight = default(float);
 		float scale = default(float);
+		Rect pixelInset = default(Rect);
 		if(Screen.width >= Screen.height)
 		{
 			max = maxLandscapeN;
@@ -64,68 +65,46 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 		{
 			targetWidth = Screen.width*max.x;
 			scale = targetWidth/guiTexture.texture.width;
-			float ___2 = targetWidth;
-			var ___guiTexture4 = guiTexture.pixelInset;
-			___guiTexture4.width = ___2;
-			guiTexture.pixelInset = ___guiTexture4;
-			float ___3 = guiTexture.texture.height*scale;
-			var ___guiTexture5 = guiTexture.pixelInset;
-			___guiTexture5.height = ___3;
-			guiTexture.pixelInset = ___guiTexture5;
+			pixelInset = guiTexture.pixelInset;
+			pixelInset.width = targetWidth;
+			pixelInset.height = guiTexture.texture.height*scale;
+			guiTexture.pixelInset = pixelInset;
 			// For example, on 1000x500 with max (1,0.5), a 200x100 texture first becomes 1000x500.
 			// That is taller than 250, so it is rescaled to 500x250.
 			if(guiTexture.pixelInset.height > max.y*Screen.height)
 			{
 				targetHeight = Screen.height*max.y;
 				scale = targetHeight/guiTexture.texture.height;
-				float ___4 = targetHeight;
-				var ___guiTexture6 = guiTexture.pixelInset;
-				___guiTexture6.height = ___4;
-				guiTexture.pixelInset = ___guiTexture6;
-				float ___5 = guiTexture.texture.width*scale;
-				var ___guiTexture7 = guiTexture.pixelInset;
-				___guiTexture7.width = ___5;
-				guiTexture.pixelInset = ___guiTexture7;
+				pixelInset = guiTexture.pixelInset;
+				pixelInset.height = targetHeight;
+				pixelInset.width = guiTexture.texture.width*scale;
+				guiTexture.pixelInset = pixelInset;
 			}
 		}
 		else
 		{
 			targetHeight = Screen.height*max.y;
 			scale = targetHeight/guiTexture.texture.height;
-			float ___6 = targetHeight;
-			var ___guiTexture8 = guiTexture.pixelInset;
-			___guiTexture8.height = ___6;
-			guiTexture.pixelInset = ___guiTexture8;
-			float ___7 = guiTexture.texture.width*scale;
-			var ___guiTexture9 = guiTexture.pixelInset;
-			___guiTexture9.width = ___7;
-			guiTexture.pixelInset = ___guiTexture9;
+			pixelInset = guiTexture.pixelInset;
+			pixelInset.height = targetHeight;
+			pixelInset.width = guiTexture.texture.width*scale;
+			guiTexture.pixelInset = pixelInset;
 			if(guiTexture.pixelInset.width > max.x*Screen.width)
 			{
 				targetWidth = Screen.width*max.x;
 				scale = targetWidth/guiTexture.texture.width;
-				float ___8 = targetWidth;
-				var ___guiTexture10 = guiTexture.pixelInset;
-				___guiTexture10.width = ___8;
-				guiTexture.pixelInset = ___guiTexture10;
-				float ___9 = guiTexture.texture.height*scale;
-				var ___guiTexture11 = guiTexture.pixelInset;
-				___guiTexture11.height = ___9;
-				guiTexture.pixelInset = ___guiTexture11;
+				pixelInset = guiTexture.pixelInset;
+				pixelInset.width = targetWidth;
+				pixelInset.height = guiTexture.texture.height*scale;
+				guiTexture.pixelInset = pixelInset;
 			}
 		}
-		float ___10 = Screen.width*positionN.x-pivotN.x*guiTexture.pixelInset.width;
-		var ___guiTexture12 = guiTexture.pixelInset;
-		___guiTexture12.x = ___10;
-		guiTexture.pixelInset = ___guiTexture12;
+		pixelInset = guiTexture.pixelInset;
+		pixelInset.x = Screen.width*positionN.x-pivotN.x*guiTexture.pixelInset.width;
 		// GUITexture pixelInset y is measured from the bottom, so positionN.y = 0 is the bottom of
 		// the screen.
-		float ___11 = Screen.height*positionN.y-pivotN.y*guiTexture.pixelInset.height;
-		var ___guiTexture13 = guiTexture.pixelInset;
-		___guiTexture13.y = ___11;
-
-		guiTexture.pixelInset = ___guiTexture13;
-
+		pixelInset.y = Screen.height*positionN.y-pivotN.y*guiTexture.pixelInset.height;
+		guiTexture.pixelInset = pixelInset;
 	}
 
 	public virtual void Update()
