@@ -13,8 +13,6 @@ public class ParticleVegetation : MonoBehaviour
 
 	public virtual void Update()
 	{
-		ParticleEmitter emitter = GetComponent("MeshParticleEmitter") as ParticleEmitter;
-		ParticleRenderer renderer = (ParticleRenderer) GetComponent(typeof(ParticleRenderer));
 		UpdateMesh();
 		RandomizeUV();
 	}
