@@ -37,10 +37,9 @@ public class QuitScreenCleaner : MonoBehaviour
 		Screen.autorotateToPortraitUpsideDown = false;
 		Screen.autorotateToLandscapeLeft = false;
 		Screen.autorotateToLandscapeRight = false;
-		Transform[] roots = (Transform[]) UnityEngine.Object.FindObjectsOfType(typeof(Transform));
+		Transform[] transformArray = (Transform[]) UnityEngine.Object.FindObjectsOfType(typeof(Transform));
 		GameObject[] objectsToDestroy = new GameObject[]{};
 		int i = 0;
-		Transform[] transformArray = roots;
 		for(int rootArrayLength = transformArray.Length; i < rootArrayLength; i++)
 		{
 			if(!transformArray[i].parent)

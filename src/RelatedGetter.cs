@@ -96,8 +96,8 @@ public class RelatedGetter : MonoBehaviour
 	{
 		try
 		{
-			var test = JsonMapper.ToObject(kJson.CleanJsonDataString(_relatedText));
-			var enumerator = UnityRuntimeServices.GetEnumerator(test["3D"]);
+			var relatedData = JsonMapper.ToObject(kJson.CleanJsonDataString(_relatedText));
+			var enumerator = UnityRuntimeServices.GetEnumerator(relatedData["3D"]);
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<string, JsonData> node = (KeyValuePair<string, JsonData>)enumerator.Current;

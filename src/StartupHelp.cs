@@ -34,20 +34,20 @@ public class StartupHelp : MonoBehaviour
 		// StartupHelp, for example after a scene reload, turns itself off.
 		if(GameObject.Find ("Startup Avoider") == null)
 		{
-			GameObject o = new GameObject();
-			o.name = "Startup Avoider";
-			DontDestroyOnLoad(o);
-			kCameraControl l = k.service.GetOriginalCamera();
-			if(l)
+			GameObject startupAvoider = new GameObject();
+			startupAvoider.name = "Startup Avoider";
+			DontDestroyOnLoad(startupAvoider);
+			kCameraControl originalCamera = k.service.GetOriginalCamera();
+			if(originalCamera)
 			{
-				int x = l.camera.cullingMask;
+				int cullingMask = originalCamera.camera.cullingMask;
 				int i;
 				for(i = 0; i <= 31; i ++)
 				{
 					// Finds the lowest bit set in the original camera's culling mask and moves
 					// this object onto that layer, so that camera renders it. For example, a mask
 					// of 0b1000 gives layer 3.
-					if(((x >> i) % 2) != 0)
+					if(((cullingMask >> i) % 2) != 0)
 					{
 						gameObject.layer = i;
 						break;
@@ -130,8 +130,8 @@ public class StartupHelp : MonoBehaviour
 			
 			// Normalized y sits 5 px above the bottom edge of kScreen.rect. For example, a height
 			// of 1000 with a bottom of 900 gives 0.105.
-			float num = (Screen.height - kScreen.rect.bottom + 5) * 1f / Screen.height;
-			changeViewScript.positionN.y = num;
+			float changeViewY = (Screen.height - kScreen.rect.bottom + 5) * 1f / Screen.height;
+			changeViewScript.positionN.y = changeViewY;
 			changeViewScript.UpdateGuiTexture();
 			quickMenuScript.positionN.x = k.menuButtonBar.GetRightTextureRect().x*1.0f/((float)Screen.width);
 			quickMenuScript.positionN.y = (Screen.height - k.menuButtonBar.GetRightTextureRect().y)*1.0f/((float)Screen.height);
