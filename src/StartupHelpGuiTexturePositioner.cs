@@ -52,7 +52,7 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 		float targetWidth = default(float);
 		float targetHeight = default(float);
 		float scale = default(float);
-		Rect pixelInset = default(Rect);
+		Rect pixelInset = guiTexture.pixelInset;
 		if(Screen.width >= Screen.height)
 		{
 			max = maxLandscapeN;
@@ -65,7 +65,6 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 		{
 			targetWidth = Screen.width*max.x;
 			scale = targetWidth/guiTexture.texture.width;
-			pixelInset = guiTexture.pixelInset;
 			pixelInset.width = targetWidth;
 			pixelInset.height = guiTexture.texture.height*scale;
 			guiTexture.pixelInset = pixelInset;
@@ -75,7 +74,6 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 			{
 				targetHeight = Screen.height*max.y;
 				scale = targetHeight/guiTexture.texture.height;
-				pixelInset = guiTexture.pixelInset;
 				pixelInset.height = targetHeight;
 				pixelInset.width = guiTexture.texture.width*scale;
 				guiTexture.pixelInset = pixelInset;
@@ -85,7 +83,6 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 		{
 			targetHeight = Screen.height*max.y;
 			scale = targetHeight/guiTexture.texture.height;
-			pixelInset = guiTexture.pixelInset;
 			pixelInset.height = targetHeight;
 			pixelInset.width = guiTexture.texture.width*scale;
 			guiTexture.pixelInset = pixelInset;
@@ -93,13 +90,11 @@ public class StartupHelpGuiTexturePositioner : MonoBehaviour
 			{
 				targetWidth = Screen.width*max.x;
 				scale = targetWidth/guiTexture.texture.width;
-				pixelInset = guiTexture.pixelInset;
 				pixelInset.width = targetWidth;
 				pixelInset.height = guiTexture.texture.height*scale;
 				guiTexture.pixelInset = pixelInset;
 			}
 		}
-		pixelInset = guiTexture.pixelInset;
 		pixelInset.x = Screen.width*positionN.x-pivotN.x*guiTexture.pixelInset.width;
 		// GUITexture pixelInset y is measured from the bottom, so positionN.y = 0 is the bottom of
 		// the screen.
